@@ -5,6 +5,7 @@ public class LevelManager : MonoBehaviour {
 	/// Each entry pairs a level's info with its player and target spawn points.
 	/// </summary>
 	public LevelPrefs[] levels;
+	public int currentLevel;
 	// Use this for initialization
 	void Start () {
 	
@@ -14,6 +15,10 @@ public class LevelManager : MonoBehaviour {
 	void Update () {
 	
 	}
+
+	public LevelPrefs GetCurrentLevel () {
+		return levels[currentLevel];
+	}
 }
 
 [System.Serializable]
@@ -22,4 +27,9 @@ public class LevelPrefs
 	public LevelInfo info;
 	public GameObject PlayerSpawnPoint;
 	public GameObject TargetSpawnPoint;
+	/// <summary>
+	/// The backup vehicles that can help at this level's incident.
+	/// </summary>
+	public PlayerEnum[] correctAnswer;
+	public SpawnController spawnController;
 }

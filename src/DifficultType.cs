@@ -1,0 +1,6 @@
+public enum DifficultType
+{
+	Easy,
+	Medium,
+	Hard
+}

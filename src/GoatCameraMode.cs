@@ -1,0 +1,12 @@
+public enum GoatCameraMode
+{
+	TopDown,
+	FrontViewClose,
+	ThirdPersonClose,
+	ThirdPersonCloseLeft,
+	ThirdPersonCloseRight,
+	ThirdPersonMedium,
+	ThirdPersonFar,
+	ThirdPersonVeryFar,
+	ClueClose
+}

@@ -1,0 +1,8 @@
+public enum PlayerEnum
+{
+	Police,
+	Taxi,
+	Ambulance,
+	GarbageTruck,
+	Firetruck
+}

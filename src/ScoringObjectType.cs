@@ -1,0 +1,7 @@
+public enum ScoringObjectType
+{
+	Checkpoint,
+	Pedestrian,
+	Car,
+	Backup
+}

@@ -1,0 +1,24 @@
+// Stand-in for the vehicle physics package's Drivetrain: throttle and steer move the rigidbody,
+// and velo is its forward speed in metres per second.
+using UnityEngine;
+
+public class Drivetrain : MonoBehaviour
+{
+	public float throttle;
+	public float steer;
+	public float acceleration = 10f;
+	public float maxSpeed = 20f;
+	public float turnSpeed = 60f;
+
+	public float velo
+	{
+		get { return Vector3.Dot(rigidbody.velocity, transform.forward); }
+	}
+
+	void FixedUpdate()
+	{
+		transform.Rotate(0f, steer * turnSpeed * Time.deltaTime, 0f);
+		float speed = Mathf.Clamp(velo + throttle * acceleration * Time.deltaTime, -maxSpeed, maxSpeed);
+		rigidbody.velocity = transform.forward * speed + Vector3.up * rigidbody.velocity.y;
+	}
+}
