@@ -9,6 +9,7 @@ public class BackupRide : LevelState
 
 	public BackupRide(GameManager input)
 	{
+		SwitchPlayerVehicle(input);
 		input.ShowGameHUD();
 		SetUpCamera(input.player);
 		SetUpCameraMode(input);
