@@ -57,6 +57,7 @@ public class BackupRide : LevelState
 		// to be one of the level's correct answers.
 		if(_checkpointReached)
 		{
+			Dispose();
 			LevelState s;
 
 			if(IsBackupCorrect(input))
@@ -69,10 +70,6 @@ public class BackupRide : LevelState
 				s = new Failure(input);
 			}
 
-			// Dispose runs after the next state is built here, unlike the failure branches, so the
-			// Success or Failure constructor sees the timer before its time is added to the stored
-			// total.
-			Dispose();
 			return s;
 		}
 		else
