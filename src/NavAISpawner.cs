@@ -126,10 +126,9 @@ public class NavAISpawner : MonoBehaviour {
 
         Ray ray = new Ray(pos + Vector3.up * 100, Vector3.down);
         RaycastHit spawnRaycastHit;
-        // The ground hit's layer bit must equal the whole spawnableLayers mask, so a mask with
-        // several layers never matches.
+        // The ground hit's layer must be one of the spawnableLayers mask.
         if(Physics.Raycast(ray, out spawnRaycastHit, 1000) &&
-            spawnableLayers.value == 1 << spawnRaycastHit.collider.gameObject.layer) {
+            (spawnableLayers.value & 1 << spawnRaycastHit.collider.gameObject.layer) != 0) {
             SpawnAt(spawnRaycastHit.point);
         }
     }
