@@ -9,7 +9,6 @@ public class GoatCamera : MonoBehaviour
 	public Transform target;
 	public GoatCameraMode mode;
 	public bool smoothCamera;
-	public float smoothSpeed = 5f;
 
 	private static readonly Vector3[] Offsets = {
 		new Vector3(0f, 60f, 0f),
@@ -31,7 +30,7 @@ public class GoatCamera : MonoBehaviour
 		}
 
 		Vector3 place = target.position + target.rotation * Offsets[(int)mode];
-		transform.position = smoothCamera ? Vector3.Lerp(transform.position, place, Time.deltaTime * smoothSpeed) : place;
+		transform.position = smoothCamera ? Vector3.Lerp(transform.position, place, Time.deltaTime * 5f) : place;
 		transform.LookAt(target);
 	}
 }

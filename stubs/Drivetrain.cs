@@ -6,9 +6,10 @@ public class Drivetrain : MonoBehaviour
 {
 	public float throttle;
 	public float steer;
-	public float acceleration = 10f;
-	public float maxSpeed = 20f;
-	public float turnSpeed = 60f;
+
+	const float Acceleration = 10f;
+	const float MaxSpeed = 20f;
+	const float TurnSpeed = 60f;
 
 	public float velo
 	{
@@ -17,8 +18,8 @@ public class Drivetrain : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		transform.Rotate(0f, steer * turnSpeed * Time.deltaTime, 0f);
-		float speed = Mathf.Clamp(velo + throttle * acceleration * Time.deltaTime, -maxSpeed, maxSpeed);
+		transform.Rotate(0f, steer * TurnSpeed * Time.deltaTime, 0f);
+		float speed = Mathf.Clamp(velo + throttle * Acceleration * Time.deltaTime, -MaxSpeed, MaxSpeed);
 		rigidbody.velocity = transform.forward * speed + Vector3.up * rigidbody.velocity.y;
 	}
 }
