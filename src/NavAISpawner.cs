@@ -104,9 +104,9 @@ public class NavAISpawner : MonoBehaviour {
         Vector3 pos = Vector3.zero;
         if(graphIndex > -1) {
             NNInfo nodeInfo = linkedGraph.GetNearest(target, NNConstraint.Default);
-            // An unwalkable nearest node drops this attempt; it is not retried until a later
-            // check.
-            if(nodeInfo.node.Walkable) {
+            // A missing or unwalkable nearest node drops this attempt; it is not retried until a
+            // later check.
+            if(nodeInfo.node != null && nodeInfo.node.Walkable) {
                 pos = nodeInfo.clampedPosition;
             } else {
                 return;
@@ -151,11 +151,12 @@ public class NavAISpawner : MonoBehaviour {
                 0,
                 instance.transform.rotation.eulerAngles.y,
                 0);
+        }
 
-            var char_life = instance.GetComponent<DamageManager>();
-            if(char_life != null) {
-                char_life.onDeath += HandleonDeath;
-            }
+        // Pooled instances were unsubscribed when despawned, so every spawn subscribes again.
+        var char_life = instance.GetComponent<DamageManager>();
+        if(char_life != null) {
+            char_life.onDeath += HandleonDeath;
         }
 
         // The height is replaced with a fixed y, not taken from the ground hit.

@@ -45,7 +45,7 @@ namespace Pathfinding
 			foreach(GraphNode node in nodes)
 				if(nearest == null || Vector3.Distance(node.position, position) < Vector3.Distance(nearest.position, position))
 					nearest = node;
-			return new NNInfo { node = nearest, clampedPosition = nearest.position };
+			return nearest == null ? new NNInfo() : new NNInfo { node = nearest, clampedPosition = nearest.position };
 		}
 	}
 }

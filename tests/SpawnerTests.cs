@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Pathfinding;
 using UnityEngine;
 using Xunit;
 
@@ -59,8 +61,11 @@ public class SpawnerTests
 		_scene.cars.enabled = false;
 		RunFor(10f);
 		DamageManager[] first = Spawned();
+		// A graph with no node spawns nothing, and despawning goes on.
+		NavGraph graph = AstarPath.active.graphs[0];
+		List<GraphNode> nodes = graph.nodes;
+		graph.nodes = new List<GraphNode>();
 		_scene.pedestrians.despawnProbability = 1f;
-		_scene.pedestrians.spawnProbability = 0f;
 		Transform center = _scene.pedestrians.spawnCenter;
 		center.rotation = Quaternion.Euler(0f, 180f, 0f);
 		RunFor(0.6f);
@@ -72,10 +77,18 @@ public class SpawnerTests
 		RunFor(0.6f);
 		Assert.Empty(Spawned());
 		Assert.Equal(first.Length, _scene.pedestrians.transform.childCount);
-		_scene.pedestrians.spawnProbability = 1f;
+		graph.nodes = nodes;
 		_scene.pedestrians.despawnProbability = 0f;
 		RunFor(3f);
 		Assert.NotEmpty(Spawned());
 		Assert.All(Spawned(), pedestrian => Assert.Contains(pedestrian, first));
+
+		// A reused pedestrian that the player runs over dies back into the pool.
+		_scene.pedestrians.spawnProbability = 0f;
+		DamageManager hit = Spawned()[0];
+		hit.transform.position = _scene.game.player.position;
+		Host.Frame();
+		Assert.False(hit.gameObject.activeSelf);
+		Assert.Same(_scene.pedestrians.transform, hit.transform.parent);
 	}
 }
