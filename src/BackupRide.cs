@@ -247,6 +247,6 @@ public class BackupRide : LevelState
 		float _tempTimePin = PlayerPrefsExt.GetFloat(PlayerPrefsExt.PrefKeys.timeSpent, 0.0f);
 		PlayerPrefsExt.SetFloat(PlayerPrefsExt.PrefKeys.timeSpent, _tempTimePin + _backupRideTimer.GetCurrentTime);
 		_timeUp = false;
-
+		ScoreController.instance.scoreIncEvent -= OnCheckpointReached;
 	}
 }

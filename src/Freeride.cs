@@ -142,5 +142,6 @@ public class Freeride : LevelState
 		_player = null;
 		_checkpointReached = false;
 		_timeUp = false;
+		ScoreController.instance.scoreIncEvent -= OnCheckpointReached;
 	}
 }

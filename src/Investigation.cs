@@ -143,6 +143,7 @@ public class Investigation : LevelState{
     /// Destroys the marker objects and restores the description label to the target's name, hidden.
     /// </summary>
     protected override void Dispose() {
+        ScoreController.instance.scoreIncEvent -= OnBackupSelected;
         _backupSelected = false;
         for(int i = 0; i < _markers.Count; i++ ) {
             GameObject.Destroy(_markers[i].gameObject);
