@@ -17,7 +17,7 @@ public class Investigation : LevelState{
         input.ShowObserveScreen();
         MarkClues(input);
         SetUpCamera(input.target);
-        ScoreController.instance.scoreIncEvent += new ScoreController.ScoreIncHandler(OnBackupSelected);
+        ScoreController.instance.scoreIncEvent += OnBackupSelected;
         Debug.Log("Investigation > Level: " + input.levelIn.GetCurrentLevel().info.id + " loaded");
     }
 
@@ -27,22 +27,22 @@ public class Investigation : LevelState{
 
     public override LevelState UpdateState(GameManager input) {
         if(_backupSelected) {
-            LevelState newLevelSTate;
+            LevelState newLevelState;
             // While the spawned player type is still Police, the answer is judged here. Any other
             // type plays the backup cutscene first.
             if(input.levelIn.GetCurrentLevel().spawnController.GetPlayerType == PlayerEnum.Police) {
                 if(IsBackupCorrect(input)) {
-                    newLevelSTate = new Success(input);
+                    newLevelState = new Success(input);
                 } else {
                     input.SetFailReason("Sorry, but you cant help here");
-                    newLevelSTate = new Failure(input);
+                    newLevelState = new Failure(input);
                 }
                 Dispose();
-                return newLevelSTate;
+                return newLevelState;
             } else {
-                newLevelSTate = new BackupCutscene(input);
+                newLevelState = new BackupCutscene(input);
                 Dispose();
-                return newLevelSTate;
+                return newLevelState;
             }
         }
         return this;
@@ -60,11 +60,11 @@ public class Investigation : LevelState{
     }
 
     void MarkClues(GameManager input) {
-        List<Transform> cluesTransfrom = FindCluesTransformByTag(input.target);
-        if(cluesTransfrom != null) {
-            Debug.Log("Clues have: " + cluesTransfrom.Count);
+        List<Transform> cluesTransform = FindCluesTransformByTag(input.target);
+        if(cluesTransform != null) {
+            Debug.Log("Clues have: " + cluesTransform.Count);
 
-            foreach (Transform clue in cluesTransfrom) {
+            foreach (Transform clue in cluesTransform) {
                 CreateMarkerFor(clue, input.uiManager.clueMarker);
             }
         }
