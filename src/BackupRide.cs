@@ -41,16 +41,14 @@ public class BackupRide : LevelState
 		{
 			Dispose();
 			input.SetFailReason("You took too much damage");
-			LevelState s = new Failure(input);
-			return s;
+			return new Failure(input);
 		}
 
 		if(_timeUp)
 		{
 			Dispose();
 			input.SetFailReason("Time is up");
-			LevelState s = new Failure(input);
-			return s;
+			return new Failure(input);
 		}
 
 		// Reaching the checkpoint only ends the level; success also needs the spawned vehicle type

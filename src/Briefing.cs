@@ -25,8 +25,7 @@ public class Briefing : LevelState
 		// Stays in the briefing until gameStarted is set elsewhere; nothing here resets it.
 		if(input.gameStarted)
 		{
-			LevelState s = new FreerideCutscene(input);
-			return s;
+			return new FreerideCutscene(input);
 		}
 
 		return this;

@@ -42,24 +42,21 @@ public class Freeride : LevelState
 		{
 			Dispose();
 			input.SetFailReason("You took too much damage");
-			LevelState s = new Failure(input);
-			return s;
+			return new Failure(input);
 		}
 
 		if(_timeUp)
 		{
 			Dispose();
 			input.SetFailReason("Time is up");
-			LevelState s = new Failure(input);
-			return s;
+			return new Failure(input);
 		}
 
 		if(_checkpointReached)
 		{
 			Dispose();
 			// Dispose runs first here, so the cutscene starts with the time total already stored.
-			LevelState s = new InvestigationCutscene(input);
-			return s;
+			return new InvestigationCutscene(input);
 		}
 		else
 		{

@@ -26,8 +26,7 @@ public class Preload : LevelState {
         if(input.gameLoaded) {
             // Gives the truck a downward velocity of 5 as control passes to Briefing.
             input.player.rigidbody.velocity = Vector3.up * -5f;
-            LevelState newLevelState = new Briefing(input);
-            return newLevelState;
+            return new Briefing(input);
         }
         return this;
     }
