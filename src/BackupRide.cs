@@ -242,8 +242,8 @@ public class BackupRide : LevelState
 	protected override void Dispose ()
 	{
 		// Adds this ride's elapsed time to the stored total rather than overwriting it.
-		float _tempTimePin = PlayerPrefsExt.GetFloat(PlayerPrefsExt.PrefKeys.timeSpent, 0.0f);
-		PlayerPrefsExt.SetFloat(PlayerPrefsExt.PrefKeys.timeSpent, _tempTimePin + _backupRideTimer.GetCurrentTime);
+		float _storedTimeSpent = PlayerPrefsExt.GetFloat(PlayerPrefsExt.PrefKeys.timeSpent, 0.0f);
+		PlayerPrefsExt.SetFloat(PlayerPrefsExt.PrefKeys.timeSpent, _storedTimeSpent + _backupRideTimer.GetCurrentTime);
 		_timeUp = false;
 		ScoreController.instance.scoreIncEvent -= OnCheckpointReached;
 	}
