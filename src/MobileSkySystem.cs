@@ -96,7 +96,7 @@ public class MobileSkySystem : MonoBehaviour
 		moonBillboard.parent = moonDirectLight;
 
 		sunBillboard.transform.Translate(-Vector3.forward * scaleFactor * 0.95f);
-		moonBillboard.transform.Translate(-Vector3.forward * scaleFactor * 0.95f);;
+		moonBillboard.transform.Translate(-Vector3.forward * scaleFactor * 0.95f);
 	}
 
 	// Update the time and call sky functions.
