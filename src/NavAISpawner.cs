@@ -184,22 +184,22 @@ public class NavAISpawner : MonoBehaviour {
         // Iterates up to spawnTotal, so it relies on spawnTotal equalling spawns.Count. Removal is
         // deferred to the second loop so the list is not changed while it is walked.
         for(int i = 0; i < spawnTotal; ++i) {
-            GameObject zombie = spawns[i];
+            GameObject instance = spawns[i];
             // Instances already deactivated elsewhere are always collected, without the random
             // roll.
-            if(!zombie.activeSelf) {
-                despawnItems.Add(zombie);
+            if(!instance.activeSelf) {
+                despawnItems.Add(instance);
                 if(despawnSingle) {
                     break;
                 }
             } else {
                 // A dot product at or below despawnHeading (-0.2) means the object is roughly
                 // behind the center's facing.
-                float dotResult = Vector3.Dot((zombie.transform.position - spawnCenter.position).normalized, spawnCenter.forward);
-                float distance = Vector3.Distance(pos, zombie.transform.position);
+                float dotResult = Vector3.Dot((instance.transform.position - spawnCenter.position).normalized, spawnCenter.forward);
+                float distance = Vector3.Distance(pos, instance.transform.position);
                 if(Random.value < despawnProbability) {
                     if(distance >= despawnDistance || (dotResult <= despawnHeading && distance >= spawnDistanceMin)) {
-                        despawnItems.Add(zombie);
+                        despawnItems.Add(instance);
                         if(despawnSingle) {
                             break;
                         }
@@ -213,24 +213,24 @@ public class NavAISpawner : MonoBehaviour {
         }
     }
 
-    protected void DespawnSingle(GameObject zombie) {
-        var char_life = zombie.GetComponent<DamageManager>();
+    protected void DespawnSingle(GameObject instance) {
+        var char_life = instance.GetComponent<DamageManager>();
         if(char_life != null) {
             char_life.onDeath -= HandleonDeath;
         }
 
-        spawns.Remove(zombie);
+        spawns.Remove(instance);
         if(despawnEffect != null) {
-            Instantiate(despawnEffect, zombie.transform.position + Vector3.up, Quaternion.identity);
+            Instantiate(despawnEffect, instance.transform.position + Vector3.up, Quaternion.identity);
         }
 
         // Every call decrements spawnTotal, so each object must be despawned only once.
         spawnTotal--;
-        zombie.gameObject.SetActive(false);
+        instance.gameObject.SetActive(false);
         // Pooled objects sit inactive under the spawner until SpawnAt pops them and unparents
         // them.
-        zombie.transform.parent = transform;
-        pool.Push(zombie);
+        instance.transform.parent = transform;
+        pool.Push(instance);
     }
 
     /// <summary>
@@ -240,9 +240,9 @@ public class NavAISpawner : MonoBehaviour {
     public void DespawnAll() {
         List<GameObject> despawnItems = new List<GameObject>();
         for(int i = 0; i < spawnTotal; ++i) {
-            GameObject zombie = spawns[i];
-            if(zombie.activeSelf) {
-                despawnItems.Add(zombie);
+            GameObject instance = spawns[i];
+            if(instance.activeSelf) {
+                despawnItems.Add(instance);
                 if(despawnSingle) {
                     break;
                 }
